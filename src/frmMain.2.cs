@@ -25,18 +25,13 @@ namespace TelmeNix
         /// Captions of the cleanup options the user ticked. DoWork checks them by exact string
         /// match, so any change to an option caption must be matched here.
         /// </summary>
-        private List<string> selecteditems;
-        /// <summary>
-        /// Install folder of the product. When it is null, DoWork skips the whole install-folder
-        /// stage and both Regfun calls for every CAD key.
-        /// </summary>
-        private DirectoryInfo ixderodir;
+        private List<string> selecteditems = new List<string>();
         /// <summary>
         /// Registry key paths under HKEY_CURRENT_USER, one per CAD application profile. DoWork
         /// appends GblVal.RegistryKey to this list on every call, so repeated runs hold that key
         /// more than once.
         /// </summary>
-        private List<string> keylist;
+        private List<string> keylist = new List<string>();
 
         /// <summary>
         /// Runs all cleanup stages in sequence on the calling thread. GblVal.selectedVersion and
@@ -295,9 +290,11 @@ namespace TelmeNix
                     if (pdfdir.Exists)
                         pdfdir.Delete();
 
-                    // Removes the remaining directory tree of the install folder; RecursiveDelete
-                    // leaves out one directory name from its own Delete call.
-                    RecursiveDelete(ixderodir);
+                    // Removes each remaining folder of the install folder, which itself stays with
+                    // the two files kept above; RecursiveDelete leaves out one directory name from
+                    // its own Delete call.
+                    foreach (DirectoryInfo dir in ixderodir.GetDirectories())
+                        RecursiveDelete(dir);
                 }
             }
             catch (Exception ex)

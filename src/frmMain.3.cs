@@ -8,8 +8,6 @@
  * path; they take every CAD program path that getCADprogramPaths reads from the registry.
  */
 using RenreLio;
-using CDBL;
-using CDBLUI;
 using Microsoft.Win32;
 using System;
 using System.Collections;

@@ -26,11 +26,6 @@ namespace TelmeNix
     public partial class frmMain : Form
     {
         /// <summary>
-        /// Filled only by DoReg, which appends with AddRange, so it must be non-null before DoReg
-        /// runs. DoReg never clears it, so a second call appends the same keys again.
-        /// </summary>
-        private List<string> keylist;
-        /// <summary>
         /// Deletes the VVS list from the active CAD folder only. Absent files are skipped. Two
         /// interop assemblies are kept when the installed program's name matches them. A Delete
         /// that throws, for example on a locked or read-only file, leaves the method at once and

@@ -10,6 +10,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Threading;
 using System.Windows.Controls;
@@ -44,7 +45,7 @@ namespace TelmeNix
         /// DoExport declare locals of the same name that shadow it, so neither method writes this
         /// field.
         /// </summary>
-        private string keyName;
+        private string keyName = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall";
 
         /// <summary>
         /// Returns false at the first file in finfo's folder that cannot be opened exclusively,
@@ -125,6 +126,35 @@ namespace TelmeNix
 
             //file is not locked
             return false;
+        }
+
+        /// <summary>
+        /// Returns the install folder of the selected version, from InstallLocation of its entry
+        /// under the Uninstall key in keyName, or null when the entry names none. It sets
+        /// GblVal.IsCADClosed when no CAD or markup program runs, naming each running one to the
+        /// user, and GblVal.IsFilesClosed through ValidateFilesClosed on that folder.
+        /// </summary>
+        private DirectoryInfo GetInstallationPath()
+        {
+            GblVal.IsCADClosed = true;
+            GblVal.IsFilesClosed = false;
+            foreach (string cadprogram in new string[] { "acad", "acadlt", "icad", "zwcad", "bricscad", "Revu" })
+            {
+                if (Process.GetProcessesByName(cadprogram).Length > 0)
+                {
+                    WinFormsMessageBox.Show("Close " + cadprogram + " before cleanup", GblVal.caption);
+                    GblVal.IsCADClosed = false;
+                }
+            }
+            string location = RFunct.ReadValue(Registry.LocalMachine, keyName + "\\" + GblVal.selectedVersion, "InstallLocation");
+            if (location == null || location == string.Empty)
+            {
+                appendlog("InstallLocation not found for " + GblVal.selectedVersion);
+                return null;
+            }
+            DirectoryInfo installationpath = new DirectoryInfo(location);
+            GblVal.IsFilesClosed = ValidateFilesClosed(new FileInfo(Path.Combine(installationpath.FullName, GblVal.filename + ".sys")));
+            return installationpath;
         }
 
         /// <summary>Delete the Sub key and all its subdirectories</summary>
@@ -251,6 +281,12 @@ namespace TelmeNix
 
             }
 
+        }
+
+        /// <summary>Removes Software\<GblVal.filename> from every hive under HKEY_USERS.</summary>
+        private void RemoveHKUserSoftware()
+        {
+            DeleteSubKeyTreeUsers("Software", GblVal.filename);
         }
         /// <summary>
         /// Posts the value to the UI thread at Background priority and returns without waiting,
