@@ -25,7 +25,7 @@ namespace TelmeNix
         /// Captions of the cleanup options the user ticked. DoWork checks them by exact string
         /// match, so any change to an option caption must be matched here.
         /// </summary>
-        private List<string> selecteditems = new List<string>();
+        public List<string> selecteditems = new List<string>();
         /// <summary>
         /// Registry key paths under HKEY_CURRENT_USER, one per CAD application profile. DoWork
         /// appends GblVal.RegistryKey to this list on every call, so repeated runs hold that key

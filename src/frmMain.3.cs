@@ -488,7 +488,7 @@ namespace TelmeNix
         /// set of registry keys. It returns them as two parallel string arrays in one object array:
         /// paths at index 0 and names at index 1, in the same order and of the same length.
         /// </summary>
-        private object[] getCADprogramPaths()
+        public object[] getCADprogramPaths()
         {
             //AutoCAD LT
             string[] sKeysALT = { "SOFTWARE\\Autodesk\\AutoCAD LT\\R18", "SOFTWARE\\Autodesk\\AutoCAD LT\\R20", "SOFTWARE\\Autodesk\\AutoCAD LT\\R21", "SOFTWARE\\Autodesk\\AutoCAD LT\\R22", "SOFTWARE\\Autodesk\\AutoCAD LT\\R23", "SOFTWARE\\Autodesk\\AutoCAD LT\\R24", "SOFTWARE\\Autodesk\\AutoCAD LT\\R25", "SOFTWARE\\Autodesk\\AutoCAD LT\\R26" };
