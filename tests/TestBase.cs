@@ -29,6 +29,8 @@ namespace RenreLio.Tests
             Directory.CreateDirectory(config);
             File.WriteAllText(Path.Combine(config, "user-dirs.dirs"), "XDG_DESKTOP_DIR=\"" + Path.Combine(root, "Desktop") + "\"\n");
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
+            // The system drive is the test's folder too.
+            Vars.Windows = GblVal.Windows = root + Path.DirectorySeparatorChar;
             Vars.vvsfilename = GblVal.filename = "IxdeRoEL";
             GblVal.InstalledProductName = GblVal.InstalledCurrentCADProductPath = string.Empty;
             GblVal.RegistryKey = null;
