@@ -41,9 +41,9 @@ namespace TelmeNix
         /// </summary>
         public WinForms.CheckedListBox uninstallprograms;
         /// <summary>
-        /// Registry path read by FillProductList under the local machine hive; button1_Click and
-        /// DoExport declare locals of the same name that shadow it, so neither method writes this
-        /// field.
+        /// Registry path read by FillProductList and GetInstallationPath under the local machine
+        /// hive; button1_Click and DoExport declare locals of the same name that shadow it, so
+        /// neither method writes this field.
         /// </summary>
         private string keyName = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall";
 
@@ -283,7 +283,7 @@ namespace TelmeNix
 
         }
 
-        /// <summary>Removes Software\<GblVal.filename> from every hive under HKEY_USERS.</summary>
+        /// <summary>Removes the product's key, Software\ and GblVal.filename, from every hive under HKEY_USERS.</summary>
         private void RemoveHKUserSoftware()
         {
             DeleteSubKeyTreeUsers("Software", GblVal.filename);
