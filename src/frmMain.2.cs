@@ -172,10 +172,10 @@ namespace TelmeNix
                 {
                     // Fallback for any version not listed above: instead of removing a subkey, it
                     // deletes each value directly under the Settings key. OpenSubKey returns null
-                    // when that key is absent, and GetValueNames then throws into the catch below.
+                    // when that key is absent, and then there are no values to delete.
                     RegistryKey regCurrentUser = Registry.CurrentUser;
                     RegistryKey cdbSubkey = regCurrentUser.OpenSubKey(@"Software\" + GblVal.filename + @"\Settings");
-                    string[] values = cdbSubkey.GetValueNames();
+                    string[] values = cdbSubkey == null ? new string[0] : cdbSubkey.GetValueNames();
                     for (int v = 0; v < values.Length; v++)
                     {
                         string deletevalue = values[v];
@@ -332,12 +332,14 @@ namespace TelmeNix
                 {
                     if (key != null)
                     {
-                        RegistryKey subregkey = Registry.CurrentUser.OpenSubKey(key + @"\FixedProfile\General", true);
-                        try
+                        using (RegistryKey subregkey = Registry.CurrentUser.OpenSubKey(key + @"\FixedProfile\General", true))
                         {
-                            subregkey.DeleteValue(keyname);
+                            try
+                            {
+                                subregkey.DeleteValue(keyname);
+                            }
+                            catch (Exception) { }
                         }
-                        catch (Exception) { }
                     }
                 }
             }
@@ -360,8 +362,8 @@ namespace TelmeNix
             #endregion
 
             #region Load/UNload CAD app
-            // One Regfun instance serves every key. This stage's catch discards exceptions without
-            // logging, so one failing key ends processing for all keys after it.
+            // One Regfun instance serves every key. This stage's catch logs the first exception,
+            // and one failing key ends processing for all keys after it.
             Regfun regfund = new Regfun();
             try
             {
@@ -378,7 +380,7 @@ namespace TelmeNix
                     // Menus and toolbars are removed only when the exact option caption was ticked
                     // and the lowercased key path contains the literal checked here; other CAD
                     // profiles keep their menus.
-                    if (selecteditems.Contains("Unload Menus from CAD application [Path must be selected]") && key.ToLower().Contains("progecad"))
+                    if (selecteditems.Contains("Unload Menus from CAD application [Path must be selected]") && key != null && key.ToLower().Contains("progecad"))
                     {
                         //1 Menu
                         string regkey = key + @"\Profiles\Default\Menu";
@@ -410,11 +412,13 @@ namespace TelmeNix
                                     // A menu subkey is deleted only when its FileName value equals
                                     // the product's menu group name ignoring case; for IxdeRoEL
                                     // on 2.19.02 that is a FileName of eld2. A product without an
-                                    // entry in GblVal.Menugroupname makes this lookup throw into
-                                    // the silent catch.
-                                    if (progmenukey.OpenSubKey(skey).GetValue("FileName") != null && progmenukey.OpenSubKey(skey).GetValue("FileName").ToString().ToLower() == GblVal.Menugroupname[GblVal.filename].ToString().ToLower())
+                                    // entry in GblVal.Menugroupname keeps every menu.
+                                    using (RegistryKey menukey = progmenukey.OpenSubKey(skey))
                                     {
-                                        progmenukey.DeleteSubKeyTree(skey);
+                                        if (menukey.GetValue("FileName") != null && GblVal.Menugroupname[GblVal.filename] != null && menukey.GetValue("FileName").ToString().ToLower() == GblVal.Menugroupname[GblVal.filename].ToString().ToLower())
+                                        {
+                                            progmenukey.DeleteSubKeyTree(skey);
+                                        }
                                     }
                                 }
                             }
@@ -430,9 +434,12 @@ namespace TelmeNix
                                     // Toolbars use a looser test than menus: a subkey is deleted
                                     // when its lowercased FileName contains the lowercased product
                                     // caption from GblVal.Productcaption.
-                                    if (prograkey.OpenSubKey(skey).GetValue("FileName") != null && prograkey.OpenSubKey(skey).GetValue("FileName").ToString().ToLower().Contains(GblVal.Productcaption[GblVal.filename].ToString().ToLower()))
+                                    using (RegistryKey toolbarkey = prograkey.OpenSubKey(skey))
                                     {
-                                        prograkey.DeleteSubKeyTree(skey);
+                                        if (toolbarkey.GetValue("FileName") != null && toolbarkey.GetValue("FileName").ToString().ToLower().Contains(GblVal.Productcaption[GblVal.filename].ToString().ToLower()))
+                                        {
+                                            prograkey.DeleteSubKeyTree(skey);
+                                        }
                                     }
                                 }
                             }
@@ -440,7 +447,10 @@ namespace TelmeNix
                     }
                 }
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                appendlog("Load/UNload CAD app " + ex.Message + " " + ex.StackTrace);
+            }
             try
             {
                 // Dispatches on the lowercased product key to that product's file cleanup; an
@@ -560,8 +570,8 @@ namespace TelmeNix
         /// <summary>
         /// Cleanup for product key scsb. Removes the listed tool-set files, the IxdeRo_SAKERHET
         /// folder and three template PDFs from the markup application's per-user data folder. There
-        /// is no try block, so the first exception, for instance a missing subfolder, ends the
-        /// method and reaches DoWork's logging catch with the later steps undone.
+        /// is no try block, so the first exception, for instance a missing templates folder, ends
+        /// the method and reaches DoWork's logging catch with the later steps undone.
         /// </summary>
         private void RemoveFilesFromCADproductPath_CDB3()
         {
@@ -591,12 +601,13 @@ namespace TelmeNix
             }
             //hdrives samt remove subdir files
             DirectoryInfo inffo = new DirectoryInfo(comDataPath.FullName + @"\" + "IxdeRo_SAKERHET");
-            FileInfo[] filesremove = inffo.GetFiles("*.*");
+            FileInfo[] filesremove = inffo.Exists ? inffo.GetFiles("*.*") : new FileInfo[0];
             foreach (FileInfo finfo in filesremove)
             {
                 finfo.Delete();
             }
-            inffo.Delete();
+            if (inffo.Exists)
+                inffo.Delete();
 
             //remove CDB2 reference files in program data path subdirectory
             var comDataPath2 = new DirectoryInfo(comDataPath.FullName + @"\" + "IxdeRo mallfiler");
@@ -640,12 +651,13 @@ namespace TelmeNix
                 }
                 //hdrives samt remove subdir files
                 DirectoryInfo inffo = new DirectoryInfo(comDataPath.FullName + @"\" + "IxdeRo_SAKERHET");
-                FileInfo[] filesremove = inffo.GetFiles("*.*");
+                FileInfo[] filesremove = inffo.Exists ? inffo.GetFiles("*.*") : new FileInfo[0];
                 foreach (FileInfo finfo in filesremove)
                 {
                     finfo.Delete();
                 }
-                inffo.Delete();
+                if (inffo.Exists)
+                    inffo.Delete();
 
                 //remove CDB2 reference files in program data path subdirectory
                 var comDataPath2 = new DirectoryInfo(comDataPath.FullName + @"\" + "IxdeRo mallfiler");
@@ -703,12 +715,13 @@ namespace TelmeNix
             }
             //hdrives samt remove subdir files
             DirectoryInfo inffo = new DirectoryInfo(comDataPath.FullName + @"\" + "IxdeRo_BRANDSKYDD");
-            FileInfo[] filesremove = inffo.GetFiles("*.*");
+            FileInfo[] filesremove = inffo.Exists ? inffo.GetFiles("*.*") : new FileInfo[0];
             foreach (FileInfo finfo in filesremove)
             {
                 finfo.Delete();
             }
-            inffo.Delete();
+            if (inffo.Exists)
+                inffo.Delete();
 
             //remove CDB2 reference files in program data path subdirectory
             var comDataPath2 = new DirectoryInfo(comDataPath.FullName + @"\" + "IxdeRo mallfiler");
@@ -757,12 +770,13 @@ namespace TelmeNix
                 }
                 //hdrives samt remove subdir files
                 DirectoryInfo inffo = new DirectoryInfo(comDataPath.FullName + @"\" + "IxdeRo_BRANDSKYDD");
-                FileInfo[] filesremove = inffo.GetFiles("*.*");
+                FileInfo[] filesremove = inffo.Exists ? inffo.GetFiles("*.*") : new FileInfo[0];
                 foreach (FileInfo finfo in filesremove)
                 {
                     finfo.Delete();
                 }
-                inffo.Delete();
+                if (inffo.Exists)
+                    inffo.Delete();
 
                 //remove CDB2 reference files in program data path subdirectory
                 var comDataPath2 = new DirectoryInfo(comDataPath.FullName + @"\" + "IxdeRo mallfiler");

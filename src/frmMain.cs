@@ -174,6 +174,7 @@ namespace TelmeNix
                 // instead of making DeleteSubKeyTree throw.
                 if (group != null)
                 {
+                    group.Close();
                     // Delete subkey 
                     regMasterKey.DeleteSubKeyTree(subKey + @"\" + keyName);
                 }
@@ -199,6 +200,7 @@ namespace TelmeNix
 
                 if (group != null)
                 {
+                    group.Close();
                     // Delete subkey 
                     regMasterKey.DeleteSubKeyTree(subKey + @"\" + keyName);
                     return true;
@@ -228,6 +230,7 @@ namespace TelmeNix
 
                 if (group != null)
                 {
+                    group.Close();
                     // Delete subkey 
                     regMasterKey.DeleteSubKeyTree(subKey + @"\" + keyName);
                     return "found and removed";
@@ -264,6 +267,7 @@ namespace TelmeNix
                         if (group != null)
                         {
 
+                            group.Close();
                             // Delete subkey 
                             regMasterKey.DeleteSubKeyTree(item + @"\" + subKey + @"\" + keyName);
                         }
@@ -305,8 +309,8 @@ namespace TelmeNix
         /// <summary>
         /// Runs the cleanup for version input. It returns the installation folder path,
         /// string.Empty when the product name or version is empty, or null when GblVal.IsCADClosed
-        /// and GblVal.IsFilesClosed are not both true. A failed licence export ends the process
-        /// before any of these returns.
+        /// and GblVal.IsFilesClosed are not both true or no installation path was found. A failed
+        /// licence export ends the process before any of these returns.
         /// </summary>
         public string button1_Click(ProgressBar uiprogress, string input)
         {
@@ -471,9 +475,9 @@ namespace TelmeNix
                 SetProgressBarValue(uiprogress, 50);
             });
             thread.Start();
-            // Both flags come from GblVal. When either is false, the method returns null and the
-            // bar stops at 50.
-            if (GblVal.IsCADClosed && GblVal.IsFilesClosed)
+            // Both flags come from GblVal. When either is false, or no installation path was
+            // found, the method returns null and the bar stops at 50.
+            if (GblVal.IsCADClosed && GblVal.IsFilesClosed && installationpath != null)
             {
                 try
                 {

@@ -40,6 +40,12 @@ namespace RenreLio.Tests
                 Assert.Empty(settings.GetValueNames());
             Assert.True(HasKey(HKCU, @"Software\IxdeRoEL\Settings\2.20.01"));
             Assert.True(HasKey(HKCU, @"Software\IxdeRoSkalaFormat"));
+
+            // With no Settings key at all, the stage goes on to the product key of every user.
+            HKCU.DeleteSubKeyTree(@"Software\IxdeRoEL");
+            Key(Registry.Users, Hive + @"\Software\IxdeRoEL", "SerialKey", "1");
+            DoWork("IxdeRo EL 3.00.00");
+            Assert.False(HasKey(Registry.Users, Hive + @"\Software\IxdeRoEL"));
         }
 
         [Fact]
@@ -119,6 +125,15 @@ namespace RenreLio.Tests
 
             DoWork("IxdeRo EL 1.21.01");
             Assert.False(HasKey(HKCU, profile + @"\Profiles\Default\Menu\Menu2"));
+
+            // A product without a menu group keeps its menus, and the keys after a null one still get their CAD cleanup.
+            GblVal.filename = "IxdeRoVVS";
+            Key(HKCU, profile + @"\Profiles\Default\Menu\Menu3", "FileName", "VVS");
+            Key(HKCU, @"Software\RenreLioTest\ACAD-1\Applications\IxdeRoVVS", "LOADER", "x");
+            Field<List<string>>("keylist").Add(@"Software\RenreLioTest\ACAD-1");
+            DoWork("IxdeRo VVS 2.20.01", Files("Install"));
+            Assert.True(HasKey(HKCU, profile + @"\Profiles\Default\Menu\Menu3"));
+            Assert.False(HasKey(HKCU, @"Software\RenreLioTest\ACAD-1\Applications\IxdeRoVVS"));
         }
     }
 }

@@ -41,6 +41,11 @@ namespace RenreLio.Tests
 
             Assert.Equal(new[] { "IxdeRo mallfiler", "mine.btx" }, Entries(revu));
             Assert.Equal(new[] { "notes.pdf" }, Entries(revu + "/IxdeRo mallfiler"));
+
+            // A second run, with the tool-set folder gone, still removes the templates.
+            Files(revu, "IxdeRo mallfiler/IxdeRo-SS2875-2019.pdf");
+            Call("RemoveFilesFromCADproductPath_CDB3");
+            Assert.Equal(new[] { "notes.pdf" }, Entries(revu + "/IxdeRo mallfiler"));
         }
 
         [Fact]
