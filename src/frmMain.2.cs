@@ -601,13 +601,16 @@ namespace TelmeNix
             }
             //hdrives samt remove subdir files
             DirectoryInfo inffo = new DirectoryInfo(comDataPath.FullName + @"\" + "IxdeRo_SAKERHET");
-            FileInfo[] filesremove = inffo.Exists ? inffo.GetFiles("*.*") : new FileInfo[0];
-            foreach (FileInfo finfo in filesremove)
-            {
-                finfo.Delete();
-            }
+            FileInfo[] filesremove;
             if (inffo.Exists)
+            {
+                filesremove = inffo.GetFiles("*.*");
+                foreach (FileInfo finfo in filesremove)
+                {
+                    finfo.Delete();
+                }
                 inffo.Delete();
+            }
 
             //remove CDB2 reference files in program data path subdirectory
             var comDataPath2 = new DirectoryInfo(comDataPath.FullName + @"\" + "IxdeRo mallfiler");
@@ -651,13 +654,16 @@ namespace TelmeNix
                 }
                 //hdrives samt remove subdir files
                 DirectoryInfo inffo = new DirectoryInfo(comDataPath.FullName + @"\" + "IxdeRo_SAKERHET");
-                FileInfo[] filesremove = inffo.Exists ? inffo.GetFiles("*.*") : new FileInfo[0];
-                foreach (FileInfo finfo in filesremove)
-                {
-                    finfo.Delete();
-                }
+                FileInfo[] filesremove;
                 if (inffo.Exists)
+                {
+                    filesremove = inffo.GetFiles("*.*");
+                    foreach (FileInfo finfo in filesremove)
+                    {
+                        finfo.Delete();
+                    }
                     inffo.Delete();
+                }
 
                 //remove CDB2 reference files in program data path subdirectory
                 var comDataPath2 = new DirectoryInfo(comDataPath.FullName + @"\" + "IxdeRo mallfiler");
@@ -715,13 +721,16 @@ namespace TelmeNix
             }
             //hdrives samt remove subdir files
             DirectoryInfo inffo = new DirectoryInfo(comDataPath.FullName + @"\" + "IxdeRo_BRANDSKYDD");
-            FileInfo[] filesremove = inffo.Exists ? inffo.GetFiles("*.*") : new FileInfo[0];
-            foreach (FileInfo finfo in filesremove)
-            {
-                finfo.Delete();
-            }
+            FileInfo[] filesremove;
             if (inffo.Exists)
+            {
+                filesremove = inffo.GetFiles("*.*");
+                foreach (FileInfo finfo in filesremove)
+                {
+                    finfo.Delete();
+                }
                 inffo.Delete();
+            }
 
             //remove CDB2 reference files in program data path subdirectory
             var comDataPath2 = new DirectoryInfo(comDataPath.FullName + @"\" + "IxdeRo mallfiler");
@@ -770,13 +779,16 @@ namespace TelmeNix
                 }
                 //hdrives samt remove subdir files
                 DirectoryInfo inffo = new DirectoryInfo(comDataPath.FullName + @"\" + "IxdeRo_BRANDSKYDD");
-                FileInfo[] filesremove = inffo.Exists ? inffo.GetFiles("*.*") : new FileInfo[0];
-                foreach (FileInfo finfo in filesremove)
-                {
-                    finfo.Delete();
-                }
+                FileInfo[] filesremove;
                 if (inffo.Exists)
+                {
+                    filesremove = inffo.GetFiles("*.*");
+                    foreach (FileInfo finfo in filesremove)
+                    {
+                        finfo.Delete();
+                    }
                     inffo.Delete();
+                }
 
                 //remove CDB2 reference files in program data path subdirectory
                 var comDataPath2 = new DirectoryInfo(comDataPath.FullName + @"\" + "IxdeRo mallfiler");
