@@ -82,11 +82,10 @@ namespace TelmeNix
                 DirectoryInfo diB = new DirectoryInfo(diRevThemeFolder.FullName + "\\IxdeRo mallfiler");
                 if (diB.Exists) {
                     filesInRevThemeFolderb = diB.GetFiles("*.*");
-                    // Despite the variable name, the names in this list are the ones that get
-                    // deleted. They are lowercase so they can match the lowercased file name,
-                    // which makes the test ignore case. Enumerable.Contains then needs an exact,
-                    // whole-name match.
-                    string[] sKeepFilesB = {
+                    // The names in this list are lowercase so they can match the lowercased file
+                    // name, which makes the test ignore case. Enumerable.Contains then needs an
+                    // exact, whole-name match.
+                    string[] sDeleteFilesB = {
                                 "ixdero sbf1021-1_alla blanketter.pdf",
                                 "ixdero sbf1021-2-byggnagsöversikt.pdf",
                                 "ixdero sbf1021-2-manöver brandgasventilation.pdf",
@@ -105,7 +104,7 @@ namespace TelmeNix
                     foreach (var fileInRevThemeFolder in filesInRevThemeFolderb) {
                         // Example: "IxdeRo SBF1021-3-Gassläcksystem.PDF" lowercases to an entry
                         // in the list and is deleted, while "notes.pdf" is kept.
-                        if (sKeepFilesB.Contains(fileInRevThemeFolder.Name.ToLower())) {
+                        if (sDeleteFilesB.Contains(fileInRevThemeFolder.Name.ToLower())) {
                             fileInRevThemeFolder.Delete();
                         }
                     }
@@ -116,7 +115,7 @@ namespace TelmeNix
                 DirectoryInfo diC = new DirectoryInfo(diRevThemeFolder.FullName + "\\Templates");
                 if (diC.Exists) {
                     filesInRevThemeFolderb = diC.GetFiles("*.*");
-                    string[] sKeepFilesC = {
+                    string[] sDeleteFilesC = {
                                 "ixdero sbf1021-1_alla blanketter.pdf",
                                 "ixdero sbf1021-2-byggnagsöversikt.pdf",
                                 "ixdero sbf1021-2-funktionsbeskrivning.pdf",
@@ -136,7 +135,7 @@ namespace TelmeNix
                                 "ixderobrand10213-a3_gas.pdf"
                     };
                     foreach (var fileInRevThemeFolder in filesInRevThemeFolderb) {
-                        if (sKeepFilesC.Contains(fileInRevThemeFolder.Name.ToLower())) {
+                        if (sDeleteFilesC.Contains(fileInRevThemeFolder.Name.ToLower())) {
                             fileInRevThemeFolder.Delete();
                         }
                     }
@@ -144,7 +143,7 @@ namespace TelmeNix
             }
             // One list is shared by the public desktop folder and the current user's desktop
             // folder below. It matches the list used for the settings template folder.
-            string[] sKeepFilesD = {
+            string[] sDeleteFilesD = {
                             "ixdero sbf1021-1_alla blanketter.pdf",
                             "ixdero sbf1021-2-byggnagsöversikt.pdf",
                             "ixdero sbf1021-2-manöver brandgasventilation.pdf",
@@ -166,7 +165,7 @@ namespace TelmeNix
             if (diD.Exists) {
                 FileInfo[] filesInRevThemeFolderb = diD.GetFiles("*.*");
                 foreach (FileInfo fileInRevThemeFolder in filesInRevThemeFolderb) {
-                    if (sKeepFilesD.Contains(fileInRevThemeFolder.Name.ToLower())) {
+                    if (sDeleteFilesD.Contains(fileInRevThemeFolder.Name.ToLower())) {
                         fileInRevThemeFolder.Delete();
                     }
                 }
@@ -178,7 +177,7 @@ namespace TelmeNix
             if (diE.Exists) {
                 FileInfo[] filesInRevThemeFolderb = diE.GetFiles("*.*");
                 foreach (FileInfo fileInRevThemeFolder in filesInRevThemeFolderb) {
-                    if (sKeepFilesD.Contains(fileInRevThemeFolder.Name.ToLower())) {
+                    if (sDeleteFilesD.Contains(fileInRevThemeFolder.Name.ToLower())) {
                         fileInRevThemeFolder.Delete();
                     }
                 }
@@ -259,7 +258,7 @@ namespace TelmeNix
                         filesInRevThemeFolderb = diB.GetFiles("*.*");
                         // These are the same lowercase delete targets as the plain form's template
                         // folder list. Files not named here stay in the folder.
-                        string[] sKeepFilesB = {
+                        string[] sDeleteFilesB = {
                         "ixdero sbf1021-1_alla blanketter.pdf",
                         "ixdero sbf1021-2-byggnagsöversikt.pdf",
                         "ixdero sbf1021-2-manöver brandgasventilation.pdf",
@@ -277,7 +276,7 @@ namespace TelmeNix
                         "or orienteringsritning_grund.pdf"
                     };
                         foreach (var fileInRevThemeFolder in filesInRevThemeFolderb) {
-                            if (sKeepFilesB.Contains(fileInRevThemeFolder.Name.ToLower())) {
+                            if (sDeleteFilesB.Contains(fileInRevThemeFolder.Name.ToLower())) {
                                 fileInRevThemeFolder.Delete();
                             }
                         }
@@ -287,7 +286,7 @@ namespace TelmeNix
                         filesInRevThemeFolderb = diC.GetFiles("*.*");
                         // The Templates list again adds the function description and A3 gas forms
                         // to the shared set.
-                        string[] sKeepFilesC = {
+                        string[] sDeleteFilesC = {
                         "ixdero sbf1021-1_alla blanketter.pdf",
                         "ixdero sbf1021-2-byggnagsöversikt.pdf",
                         "ixdero sbf1021-2-funktionsbeskrivning.pdf",
@@ -307,7 +306,7 @@ namespace TelmeNix
                         "ixderobrand10213-a3_gas.pdf"
                         };
                         foreach (var fileInRevThemeFolder in filesInRevThemeFolderb) {
-                            if (sKeepFilesC.Contains(fileInRevThemeFolder.Name.ToLower())) {
+                            if (sDeleteFilesC.Contains(fileInRevThemeFolder.Name.ToLower())) {
                                 fileInRevThemeFolder.Delete();
                             }
                         }
@@ -316,7 +315,7 @@ namespace TelmeNix
                 // The folder object is built before the name list, but nothing touches the disk
                 // until the Exists check that follows.
                 DirectoryInfo diD = new DirectoryInfo(Vars.Windows + "Users\\Public\\Desktop\\IxdeRo mallfiler");
-                string[] sKeepFilesD = {
+                string[] sDeleteFilesD = {
                         "ixdero sbf1021-1_alla blanketter.pdf",
                         "ixdero sbf1021-2-byggnagsöversikt.pdf",
                         "ixdero sbf1021-2-manöver brandgasventilation.pdf",
@@ -335,7 +334,7 @@ namespace TelmeNix
                 if (diD.Exists) {
                     FileInfo[] filesInRevThemeFolderb = diD.GetFiles("*.*");
                     foreach (FileInfo fileInRevThemeFolder in filesInRevThemeFolderb) {
-                        if (sKeepFilesD.Contains(fileInRevThemeFolder.Name.ToLower())) {
+                        if (sDeleteFilesD.Contains(fileInRevThemeFolder.Name.ToLower())) {
                             fileInRevThemeFolder.Delete();
                         }
                     }
@@ -345,7 +344,7 @@ namespace TelmeNix
                 if (diE.Exists) {
                     FileInfo[] filesInRevThemeFolderb = diE.GetFiles("*.*");
                     foreach (FileInfo fileInRevThemeFolder in filesInRevThemeFolderb) {
-                        if (sKeepFilesD.Contains(fileInRevThemeFolder.Name.ToLower())) {
+                        if (sDeleteFilesD.Contains(fileInRevThemeFolder.Name.ToLower())) {
                             fileInRevThemeFolder.Delete();
                         }
                     }
