@@ -447,11 +447,9 @@ namespace TelmeNix
             try
             {
                 string[] sFileNamesList = { "IxdeRoBOMUI.dll.config", GblVal.filename + ".chm", "help\\" + GblVal.filename + ".chm", GblVal.filename + ".mnc", GblVal.filename + ".mns", GblVal.filename + ".mnr", GblVal.filename + ".cui", GblVal.filename + ".cuix", "gfoidl.DataGridView.dll", "WindowsExplorer.dll", "IxdeRoRegisterBOM.exe", "dbomiutility.dll", "IxdeRoRegister.exe","IxdeRoBOM.ico" };
-                // Index 0 holds the install paths and index 1 the matching version names, as built
-                // by getCADprogramPaths. Only the paths are used below.
+                // Only the install paths from getCADprogramPaths are used, not the version names.
                 object[] oPaths = getCADprogramPaths();
-                string[] sCADpaths = (string[])oPaths[0];
-                string[] sAcadVerNames = (string[])oPaths[1];
+                string[] sCADpaths = (string[])oPaths[(int)CADItem.StringArrPath];
                 // The outer loop goes over file names and the inner loop over CAD folders, so each
                 // name is tried in every folder. A failed delete stops both loops through the
                 // catch.
@@ -581,11 +579,9 @@ namespace TelmeNix
                 // This list is used as is, with no product-name filtering, and it does not contain
                 // Interop.ZWCAD.dll, so that file is never touched in the registry folders.
                 string[] sFileNamesList = { "IxdeRoRegister.exe", "brandui.exe.config", GblVal.filename + ".chm", "help\\" + GblVal.filename + ".chm", "RoundButton.dll", "iutility.dll", "ManagedWrapper.dll", GblVal.filename + ".mnc", GblVal.filename + ".mns", GblVal.filename + ".mnr", GblVal.filename + ".cui", GblVal.filename + ".cuix", "IxdeRoLicTransfer.exe", "brandui.dll", "startup.scr", "startupnomnuload.scr", "brandui0.dll", "brandui.exe", "IxdeRoRegisterBRAND.exe", "IxdeRoBRANDLT.mnu", "IxdeRoBRANDLT.mnr", "IxdeRoBRANDLT.cuix", "IxdeRo_BRAND_manual.pdf", "IxdeRo_BRAND_LT_manual.pdf", "IxdeRoBRAND32.zrx", "BManagedWrapper.dll", "IxdeRoBRAND32.brx", "IxdeRoBRAND64.brx", "IxdeRoBRANDCsBrxMgd.dll" , "IxdeRoBRAND.ico"};
-                // Only the path array at index 0 is used. The version names are read but not
-                // consulted.
+                // Only the path array is used, not the version names.
                 object[] oPaths = getCADprogramPaths();
-                string[] sCADpaths = (string[])oPaths[0];
-                string[] sAcadVerNames = (string[])oPaths[1];
+                string[] sCADpaths = (string[])oPaths[(int)CADItem.StringArrPath];
                 foreach (var sFile in sFileNamesList)
                 {
                     // Every name is tried in every registry folder, so a file present in two CAD

@@ -120,7 +120,6 @@ namespace TelmeNix
                 // is cast to string[]. A slot of another type throws InvalidCastException, and the
                 // catch turns that into "error".
                 string[] prsPath = (string[])CADprogramPaths[(int)CADItem.StringArrPath];
-                string[] prsName = (string[])CADprogramPaths[(int)CADItem.StringArrName];
                 // The outer loop runs over names and the inner loop over folders, so n names and k
                 // folders give n times k checks. A name found in two folders is deleted from both.
                 foreach (string filename in foldercleanlist)
@@ -219,7 +218,6 @@ namespace TelmeNix
                 "IxdeRoEL.ico"};
                 var CADprogramPaths = getCADprogramPaths();
                 string[] prsPath = (string[])CADprogramPaths[(int)CADItem.StringArrPath];
-                string[] prsName = (string[])CADprogramPaths[(int)CADItem.StringArrName];
 
                 // A throwing delete ends both loops together, and the names and folders not yet
                 // reached are left untouched.
@@ -345,7 +343,6 @@ namespace TelmeNix
                 // logged and returns "error" just like a failed delete.
                 var CADprogramPaths = getCADprogramPaths();
                 string[] prsPath = (string[])CADprogramPaths[(int)CADItem.StringArrPath];
-                string[] prsName = (string[])CADprogramPaths[(int)CADItem.StringArrName];
                 foreach (string filename in foldercleanlist)
                 {
                     foreach (string pat in prsPath)
@@ -450,7 +447,6 @@ namespace TelmeNix
 ,"IxdeRoBRAND.ico","IxdeRoBRANDLT.ico"};
                 var CADprogramPaths = getCADprogramPaths();
                 string[] prsPath = (string[])CADprogramPaths[(int)CADItem.StringArrPath];
-                string[] prsName = (string[])CADprogramPaths[(int)CADItem.StringArrName];
                 // Every name is looked up in every folder, so the result is "True" as soon as any
                 // single pair matched.
                 foreach (string filename in foldercleanlist)
@@ -537,7 +533,6 @@ namespace TelmeNix
 ,"IxdeRoRegisterEL.exe","IxdeRoRegister.exe"};
                 var CADprogramPaths = getCADprogramPaths();
                 string[] prsPath = (string[])CADprogramPaths[(int)CADItem.StringArrPath];
-                string[] prsName = (string[])CADprogramPaths[(int)CADItem.StringArrName];
                 // A name present in several folders is deleted from each, and one deletion is
                 // enough to make the result "True".
                 foreach (string filename in foldercleanlist)
@@ -653,7 +648,6 @@ namespace TelmeNix
                 ,"IxdeRoTELE.ico" };
                 var CADprogramPaths = getCADprogramPaths();
                 string[] prsPath = (string[])CADprogramPaths[(int)CADItem.StringArrPath];
-                string[] prsName = (string[])CADprogramPaths[(int)CADItem.StringArrName];
                 // The outer loop runs over names and the inner over folders, and the flag is set
                 // on any successful delete.
                 foreach (string filename in foldercleanlist)
