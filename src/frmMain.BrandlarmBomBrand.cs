@@ -239,7 +239,7 @@ namespace TelmeNix
                     foreach (var sFile in sFilesToDelete) {
                         FileInfo fiFile = new FileInfo(diRevThemeFolder.FullName + "\\" + sFile);
                         if (fiFile.Exists)
-                            fiFile.Delete();;
+                            fiFile.Delete();
                     }
                     DirectoryInfo diRevThemeFolderb = new DirectoryInfo(diRevThemeFolder.FullName + "\\IxdeRo_BRANDLARM");
                     FileInfo[] filesInRevThemeFolderb;

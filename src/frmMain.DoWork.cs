@@ -173,8 +173,7 @@ namespace TelmeNix
                     // Fallback for any version not listed above: instead of removing a subkey, it
                     // deletes each value directly under the Settings key. OpenSubKey returns null
                     // when that key is absent, and then there are no values to delete.
-                    RegistryKey regCurrentUser = Registry.CurrentUser;
-                    RegistryKey cdbSubkey = regCurrentUser.OpenSubKey(@"Software\" + GblVal.filename + @"\Settings");
+                    RegistryKey cdbSubkey = Registry.CurrentUser.OpenSubKey(@"Software\" + GblVal.filename + @"\Settings");
                     string[] values = cdbSubkey == null ? new string[0] : cdbSubkey.GetValueNames();
                     for (int v = 0; v < values.Length; v++)
                     {
@@ -182,12 +181,10 @@ namespace TelmeNix
                         RFunct.DeleteValue(Registry.CurrentUser, @"Software\" + GblVal.filename + @"\Settings", deletevalue);
                     }
                     //Remove registry Software Program entry from all users
-                    RegistryKey usersRegKey = Registry.Users;
                     // The value names read from the current user's key are removed under every
                     // hive name in HKEY_USERS. A value that exists only in another user's hive is
                     // therefore left in place.
-                    string[] usersRegValues = usersRegKey.GetSubKeyNames();
-                    foreach (string user in usersRegValues)
+                    foreach (string user in Registry.Users.GetSubKeyNames())
                     {
                         for (int v = 0; v < values.Length; v++)
                         {
@@ -197,10 +194,9 @@ namespace TelmeNix
                     }
                 }
                 //Remove registry Software Program entry
-                RegistryKey regSoftwareHKLM = Registry.LocalMachine;
                 // The 32-bit view uninstall entry is named by the product GUID, so this step needs
                 // the table filled at the top of the method to hold an entry for GblVal.filename.
-                DeleteSubKeyTree(regSoftwareHKLM, @"Software\wow6432node\microsoft\windows\currentversion\uninstall\", GblVal.Guids[GblVal.filename].ToString());
+                DeleteSubKeyTree(Registry.LocalMachine, @"Software\wow6432node\microsoft\windows\currentversion\uninstall\", GblVal.Guids[GblVal.filename].ToString());
                 RemoveHKUserSoftware();
             }
             catch (Exception ex)
@@ -734,10 +730,7 @@ namespace TelmeNix
 
             //remove CDB2 reference files in program data path subdirectory
             var comDataPath2 = new DirectoryInfo(comDataPath.FullName + @"\" + "IxdeRo mallfiler");
-            // A second DirectoryInfo for the same templates path; it lists exactly the files
-            // comDataPath2 would list.
-            inffo = new DirectoryInfo(comDataPath2.FullName);
-            filesremove = inffo.GetFiles("*.*");
+            filesremove = comDataPath2.GetFiles("*.*");
             foreach (FileInfo info in filesremove)
             {
                 if (info.Name.ToLower() == "ixdero-insatsplan_a3.pdf" || info.Name.ToLower() == "ixdero-ss2875-1996.pdf" || info.Name.ToLower() == "ixdero-ss2875-2019.pdf")
@@ -792,8 +785,7 @@ namespace TelmeNix
 
                 //remove CDB2 reference files in program data path subdirectory
                 var comDataPath2 = new DirectoryInfo(comDataPath.FullName + @"\" + "IxdeRo mallfiler");
-                inffo = new DirectoryInfo(comDataPath2.FullName);
-                filesremove = inffo.GetFiles("*.*");
+                filesremove = comDataPath2.GetFiles("*.*");
                 foreach (FileInfo info in filesremove)
                 {
                     if (info.Name.ToLower() == "ixdero-insatsplan_a3.pdf" || info.Name.ToLower() == "ixdero-ss2875-1996.pdf" || info.Name.ToLower() == "ixdero-ss2875-2019.pdf")

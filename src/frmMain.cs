@@ -61,9 +61,7 @@ namespace TelmeNix
             liste.AddRange(finfo.Directory.GetFiles("*64.dll"));
             liste.AddRange(finfo.Directory.GetFiles("*.brx"));
 
-            FileInfo[] liste2 = finfo.Directory.GetFiles();
-
-            liste.AddRange(liste2);
+            liste.AddRange(finfo.Directory.GetFiles());
             try
             {
                 foreach (FileInfo file in liste)
@@ -164,11 +162,8 @@ namespace TelmeNix
             // such as missing rights, is swallowed and the caller carries on.
             try
             {
-
-                RegistryKey regMasterKey = regGroup;
-
                 // Get a reference to our key
-                RegistryKey group = regMasterKey.OpenSubKey(subKey + @"\" + keyName);
+                RegistryKey group = regGroup.OpenSubKey(subKey + @"\" + keyName);
 
                 // OpenSubKey returns null for a missing path, so an absent key is left alone
                 // instead of making DeleteSubKeyTree throw.
@@ -176,7 +171,7 @@ namespace TelmeNix
                 {
                     group.Close();
                     // Delete subkey 
-                    regMasterKey.DeleteSubKeyTree(subKey + @"\" + keyName);
+                    regGroup.DeleteSubKeyTree(subKey + @"\" + keyName);
                 }
             }
             catch (Exception ex)
@@ -192,17 +187,14 @@ namespace TelmeNix
             // covers both a missing key and a thrown error.
             try
             {
-
-                RegistryKey regMasterKey = regGroup;
-
                 // Get a reference to our key
-                RegistryKey group = regMasterKey.OpenSubKey(subKey + @"\" + keyName);
+                RegistryKey group = regGroup.OpenSubKey(subKey + @"\" + keyName);
 
                 if (group != null)
                 {
                     group.Close();
                     // Delete subkey 
-                    regMasterKey.DeleteSubKeyTree(subKey + @"\" + keyName);
+                    regGroup.DeleteSubKeyTree(subKey + @"\" + keyName);
                     return true;
                 }
                 else
@@ -222,17 +214,14 @@ namespace TelmeNix
             // "error" when opening or deleting throws.
             try
             {
-
-                RegistryKey regMasterKey = regGroup;
-
                 // Get a reference to our key
-                RegistryKey group = regMasterKey.OpenSubKey(subKey + @"\" + keyName);
+                RegistryKey group = regGroup.OpenSubKey(subKey + @"\" + keyName);
 
                 if (group != null)
                 {
                     group.Close();
                     // Delete subkey 
-                    regMasterKey.DeleteSubKeyTree(subKey + @"\" + keyName);
+                    regGroup.DeleteSubKeyTree(subKey + @"\" + keyName);
                     return "found and removed";
                 }
                 else
@@ -469,7 +458,6 @@ namespace TelmeNix
             {
                 appendlog("Ln 380 " + ex3.Message + " " + ex3.StackTrace);
             }
-            bool result = true;
             thread = new Thread(() =>
             {
                 SetProgressBarValue(uiprogress, 50);
@@ -479,34 +467,21 @@ namespace TelmeNix
             // found, the method returns null and the bar stops at 50.
             if (GblVal.IsCADClosed && GblVal.IsFilesClosed && installationpath != null)
             {
-                try
+                ixderodir = installationpath;
+
+                if (GblVal.IsFilesClosed && GblVal.IsCADClosed)
                 {
-
-
-                    ixderodir = installationpath;
-                }
-                catch (Exception ex2)
-                {
-                    appendlog("remove files " + ex2.Message + "  " + ex2.StackTrace);
-                }
-
-                if (result == true)
-                {
-
-                    if (GblVal.IsFilesClosed && GblVal.IsCADClosed)
+                    // DoWork runs only if a temporary file can be created in the folder.
+                    // Otherwise the user is told permission is needed, and the remaining
+                    // progress steps still run.
+                    if (IsDirectoryWritable(ixderodir.FullName))
                     {
-                        // DoWork runs only if a temporary file can be created in the folder.
-                        // Otherwise the user is told permission is needed, and the remaining
-                        // progress steps still run.
-                        if (IsDirectoryWritable(ixderodir.FullName))
-                        {
-                            DoWork();
+                        DoWork();
 
-                        }
-                        else
-                        {
-                            WinFormsMessageBox.Show("You need permission to delete this folder", GblVal.caption);
-                        }
+                    }
+                    else
+                    {
+                        WinFormsMessageBox.Show("You need permission to delete this folder", GblVal.caption);
                     }
                 }
                 thread = new Thread(() =>
@@ -542,8 +517,7 @@ namespace TelmeNix
 
             GblVal.filename = Vars.vvsfilename;
             uninstallprograms = new WinForms.CheckedListBox();
-            var key = Registry.LocalMachine;
-            var lm = key.OpenSubKey(keyName);
+            var lm = Registry.LocalMachine.OpenSubKey(keyName);
             string[] valuenames = lm.GetSubKeyNames();
 
             uninstallprograms.Items.Clear();
