@@ -469,20 +469,17 @@ namespace TelmeNix
             {
                 ixderodir = installationpath;
 
-                if (GblVal.IsFilesClosed && GblVal.IsCADClosed)
+                // DoWork runs only if a temporary file can be created in the folder. Otherwise
+                // the user is told permission is needed, and the remaining progress steps still
+                // run.
+                if (IsDirectoryWritable(ixderodir.FullName))
                 {
-                    // DoWork runs only if a temporary file can be created in the folder.
-                    // Otherwise the user is told permission is needed, and the remaining
-                    // progress steps still run.
-                    if (IsDirectoryWritable(ixderodir.FullName))
-                    {
-                        DoWork();
+                    DoWork();
 
-                    }
-                    else
-                    {
-                        WinFormsMessageBox.Show("You need permission to delete this folder", GblVal.caption);
-                    }
+                }
+                else
+                {
+                    WinFormsMessageBox.Show("You need permission to delete this folder", GblVal.caption);
                 }
                 thread = new Thread(() =>
                 {
